@@ -1,8 +1,12 @@
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
+using NextTube.Common.Interfaces;
+using NextTube.Common.Services;
 using NextTube.XF.Events;
+using NextTube.XF.Interfaces;
 using NextTube.XF.Resources;
+using NextTube.XF.Services;
 using NextTube.XF.ViewModels;
 using NextTube.XF.Views;
 using Plugin.Multilingual;
@@ -43,6 +47,22 @@ namespace NextTube.XF
             // Must match the name HomePage was registered under for navigation.
             await NavigationService.NavigateAsync("HomePage");
 
+        }
+
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.RegisterInstance<ISettings>(CrossSettings.Current);
+            containerRegistry.RegisterSingleton<ISettingsService, SettingsService>();
+            containerRegistry.RegisterSingleton<IHttpClientService, HttpClientService>();
+            containerRegistry.RegisterSingleton<IApiService, ApiService>();
+
+            containerRegistry.RegisterForNavigation<HomePage>();
+            containerRegistry.RegisterForNavigation<NearbyOptionsPage>();
+            containerRegistry.RegisterForNavigation<NearbyPage>();
+            containerRegistry.RegisterForNavigation<StatusPage>();
+            containerRegistry.RegisterForNavigation<SettingsPage>();
+            containerRegistry.RegisterForNavigation<FavouritesPage>();
+            containerRegistry.RegisterForNavigation<MainPage>();
         }
 
         protected override void OnStart()

@@ -82,7 +82,7 @@ namespace NextTube.Common.Converters
                 var vehicle = ConvertToVehicle(prediction);
                 // Missing destinations and the train-specific wording both map to the generic
                 // "Check front of vehicle" text.
-                if (string.IsNullOrEmpty(vehicle.FinalDestination) || Constants.TubeStatus.CheckFrontOfTrain.Equals(vehicle.FinalDestination, System.StringComparison.OrdinalIgnoreCase))
+                if (string.IsNullOrEmpty(vehicle.FinalDestination) || Constants.TubeStatus.CheckFrontOfTrain.Equals(prediction.DestinationName, System.StringComparison.OrdinalIgnoreCase))
                 {
                     vehicle.FinalDestination = Constants.TubeStatus.CheckFrontOfVehicle;
                 }

@@ -1,6 +1,5 @@
 using System;
 using Prism;
-using Prism.AppModel;
 using Prism.Navigation;
 
 namespace NextTube.XF.ViewModels

@@ -1,4 +1,4 @@
-using NextTube.Common.Modern.Models;
+using NextTube.Common.Models.CustomApi;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -36,11 +36,7 @@ namespace NextTube.Common.Models.Telegram
         [JsonProperty("username")]
         public string Username { get; set; }
 
-        /// <summary>
-        /// The JSON key is spelled "lanugage_code", so only a field under that exact key fills this
-        /// property.
-        /// </summary>
-        [JsonProperty("lanugage_code")]
+        [JsonProperty("language_code")]
         public string LanguageCode { get; set; }
     }
 }

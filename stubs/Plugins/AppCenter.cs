@@ -1,0 +1,27 @@
+// Stand-in for the AppCenter analytics and crash services (not rebuilt): starting them sends
+// nothing anywhere.
+using System;
+
+namespace Microsoft.AppCenter
+{
+    public static class AppCenter
+    {
+        public static void Start(string appSecret, params Type[] services)
+        {
+        }
+    }
+}
+
+namespace Microsoft.AppCenter.Analytics
+{
+    public static class Analytics
+    {
+    }
+}
+
+namespace Microsoft.AppCenter.Crashes
+{
+    public static class Crashes
+    {
+    }
+}
