@@ -13,8 +13,11 @@ namespace NextTube.Common.Services
     {
         private readonly IHttpClientService httpClientService;
 
-        private readonly string departuresUri = "https://transit-api.example/api/departures?icsCodes={0}&naptanIds={1}&lat={2}&lon={3}&limit={4}";
-        private readonly string statusUri = "https://transit-api.example/api/status";
+        // TRANSIT_API_URL, when set, points the app at another server, such as one on this machine.
+        private static string BaseUri => Environment.GetEnvironmentVariable("TRANSIT_API_URL") ?? "https://transit-api.example";
+
+        private readonly string departuresUri = BaseUri + "/api/departures?icsCodes={0}&naptanIds={1}&lat={2}&lon={3}&limit={4}";
+        private readonly string statusUri = BaseUri + "/api/status";
         
         public ApiService(IHttpClientService httpClientService)
         {

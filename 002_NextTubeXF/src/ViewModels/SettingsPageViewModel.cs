@@ -138,7 +138,7 @@ namespace NextTube.XF.ViewModels
                 int totalMinutes = Math.DivRem(totalSeconds, 60, out int seconds);
                 if (seconds == 0)
                 {
-                    return string.Format(AppResources.SettingsXMinutes, totalMinutes);
+                    return totalMinutes == 1 ? AppResources.SettingsOneMinute : string.Format(AppResources.SettingsXMinutes, totalMinutes);
                 }
                 else if (totalMinutes == 1)
                 {
