@@ -11,7 +11,6 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using NextTube.XF;
-using Prism;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -19,7 +18,7 @@ namespace NextTube.Host
 {
     public class Phone : IPlatformServices, ISystemResourcesProvider, IDisposable
     {
-        public const string Help = "Commands: tab <title>, tap <row>, pull (to refresh), press <button>, pick <picker> <item>, flip <switch>, sleep, resume, quit";
+        public const string Help = "Commands: tab <title>, tap <row>, pull (to refresh), press <button>, pick <picker> <item>, flip <switch>, location <lat> <lon>|denied|off|unavailable, sleep, resume, quit";
 
         private readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
         private readonly Thread uiThread;
@@ -48,11 +47,13 @@ namespace NextTube.Host
 
         public App App { get; private set; }
 
-        public void Start(IPlatformInitializer initializer)
+        public DeviceLocation Location { get; } = new DeviceLocation();
+
+        public void Start()
         {
             Run(() =>
             {
-                App = new App(initializer);
+                App = new App(new HostInitializer(Location));
                 App.SendStart();
             });
         }
@@ -90,6 +91,9 @@ namespace NextTube.Host
                     case "flip":
                         var toggle = switches[int.Parse(argument) - 1];
                         toggle.IsToggled = !toggle.IsToggled;
+                        break;
+                    case "location":
+                        Location.Set(argument);
                         break;
                     case "sleep":
                         App.SendSleep();
@@ -185,6 +189,9 @@ namespace NextTube.Host
                 case Button button:
                     buttons.Add(button);
                     lines.Add($"[{button.Text}]");
+                    break;
+                case Image image:
+                    lines.Add($"<{(image.Source as FileImageSource)?.File}>");
                     break;
                 case Picker picker:
                     pickers.Add(picker);
@@ -315,7 +322,14 @@ namespace NextTube.Host
 
         public void BeginInvokeOnMainThread(Action action)
         {
-            queue.Add(action);
+            try
+            {
+                queue.Add(action);
+            }
+            catch (InvalidOperationException)
+            {
+                // A phone that has been switched off runs nothing more.
+            }
         }
 
         public void StartTimer(TimeSpan interval, Func<bool> callback)

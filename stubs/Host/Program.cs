@@ -1,7 +1,9 @@
 // Stand-in for the phone's head project: starts the app on the console platform stand-in and
-// reads typed commands until quit.
+// reads typed commands until quit. Arguments: the device's position ("latitude longitude") or
+// its location state ("denied", "off", "unavailable").
 using System;
 using NextTube.Common.Interfaces;
+using NextTube.XF.Interfaces;
 using Prism;
 using Prism.Ioc;
 
@@ -14,7 +16,8 @@ namespace NextTube.Host
             using (var phone = new Phone(Console.Out))
             {
                 Console.WriteLine(Phone.Help);
-                phone.Start(new HostInitializer());
+                phone.Location.Set(args.Length > 0 ? string.Join(" ", args) : DeviceLocation.Default);
+                phone.Start();
                 string line;
                 while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
                 {
@@ -38,8 +41,16 @@ namespace NextTube.Host
     /// </summary>
     public class HostInitializer : IPlatformInitializer
     {
+        private readonly DeviceLocation location;
+
+        public HostInitializer(DeviceLocation location)
+        {
+            this.location = location;
+        }
+
         public void RegisterTypes(IContainerRegistry containerRegistry)
         {
+            containerRegistry.RegisterInstance<ILocationService>(location);
         }
     }
 }

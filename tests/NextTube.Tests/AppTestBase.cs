@@ -9,7 +9,6 @@ using Microsoft.AspNetCore.Builder;
 using Newtonsoft.Json;
 using NextTube.Host;
 using NextTube.TransitApi;
-using Prism;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -65,10 +64,10 @@ namespace NextTube.Tests
             server = null;
         }
 
-        protected void StartApp(IPlatformInitializer initializer = null)
+        protected void StartApp()
         {
             Phone = new Phone(Output);
-            Phone.Start(initializer ?? new HostInitializer());
+            Phone.Start();
         }
 
         /// <summary>
@@ -92,10 +91,10 @@ namespace NextTube.Tests
         /// <summary>
         /// Waits until the screen shows the text (a regular expression), and returns the screen.
         /// </summary>
-        protected string WaitFor(string pattern)
+        protected string WaitFor(string pattern, int seconds = 10)
         {
             var screen = string.Empty;
-            for (var tries = 0; tries < 200; tries++)
+            for (var tries = 0; tries < seconds * 20; tries++)
             {
                 screen = Phone.Run(Phone.Render);
                 if (Regex.IsMatch(screen, pattern))

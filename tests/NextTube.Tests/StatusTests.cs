@@ -12,7 +12,7 @@ namespace NextTube.Tests
             StartServer();
             StartApp();
 
-            WaitFor(@"Tabs: .* \| Status \| Settings");
+            WaitFor(@"Tabs: \[Nearby\] \| Status \| Settings");
         }
 
         [Fact]
@@ -76,7 +76,7 @@ namespace NextTube.Tests
         {
             StartApp();
             Do("tab Status");
-            WaitFor(@"== Status ==\s+Could not update the status at .+\s+The line statuses could not be updated.+\s+\[Refresh\]$");
+            WaitFor(@"== Status ==\s+<baseline_warning_black_24.png>\s+Could not update the status at .+\s+The line statuses could not be updated.+\s+\[Refresh\]$");
 
             StartServer();
             Do("press Refresh");
@@ -98,7 +98,7 @@ namespace NextTube.Tests
             Do("pull");
             var screen = WaitForRefresh();
 
-            Assert.Matches(@"row 1: Could not update the status at .+\s+row 2: Central \| Minor Delays\s+row 3: Northern .*\s+row 4: Good service on all other lines$", screen);
+            Assert.Matches(@"row 1: <baseline_warning_black_24.png> \| Could not update the status at .+\s+row 2: Central \| Minor Delays\s+row 3: Northern .*\s+row 4: Good service on all other lines$", screen);
             Assert.Equal(1, Count("ALERT"));
             Assert.Contains("ALERT Could not update the status at", Log);
         }
