@@ -84,7 +84,7 @@ namespace NextTube.Tests
         }
 
         [Fact]
-        public void TheChosenStationStaysWhileItHasTrainsElseTheNearestIsShown()
+        public void TheChosenStationStaysWhileItHasTrainsThenTheNearestIsShownAgain()
         {
             StartServer();
             StartApp();
@@ -102,6 +102,8 @@ namespace NextTube.Tests
             WriteArrivals();
             Do("pull");
             WaitFor(@"\[More options\]\s+Warren Street / Victoria");
+            Do("location 51.5152 -0.1419", "pull");
+            WaitFor(OxfordCircusCentral);
         }
 
         [Theory]

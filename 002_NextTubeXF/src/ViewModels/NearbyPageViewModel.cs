@@ -225,10 +225,13 @@ namespace NextTube.XF.ViewModels
                 .SelectMany(s => s.StationLines.Select(l => new NearbyOption { NaptanId = l.NaptanId, LineName = l.LineName, StationName = s.Name }))
                 .ToList();
 
-            // The chosen option stays chosen while the answer still holds it; otherwise the first,
+            // The user's choice stays chosen while the answer still holds it; otherwise the first,
             // the nearest station's first line, is shown.
-            selectedOption = nearbyOptions.FirstOrDefault(o => selectedOption != null && o.NaptanId == selectedOption.NaptanId && o.LineName == selectedOption.LineName)
-                ?? nearbyOptions.First();
+            var chosenOption = userHasChosen
+                ? nearbyOptions.FirstOrDefault(o => o.NaptanId == selectedOption.NaptanId && o.LineName == selectedOption.LineName)
+                : null;
+            userHasChosen = chosenOption != null;
+            selectedOption = chosenOption ?? nearbyOptions.First();
 
             HasMultipleStationLines = nearbyOptions.Count > 1;
             SelectedStationLine = departures.Stations.SelectMany(s => s.StationLines)
