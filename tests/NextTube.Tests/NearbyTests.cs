@@ -158,11 +158,11 @@ namespace NextTube.Tests
         }
 
         [Fact]
-        public void DeparturesRefreshOnTheirIntervalWhileActiveAndNotAsleep()
+        public void DeparturesAndPositionRefreshOnTheirIntervalsWhileActiveAndNotAsleep()
         {
             StartServer();
             StartApp();
-            Do("tab Settings", "pick 1 20 seconds", "tab Nearby");
+            Do("tab Settings", "pick 1 20 seconds", "pick 2 15 seconds", "tab Nearby");
             WaitFor("row 1: Epping \\| 2 min");
 
             WriteArrivals(("940GZZLUOXC", "Central", "Eastbound - Platform 2", "Epping", 600));
@@ -175,6 +175,9 @@ namespace NextTube.Tests
 
             Do("resume");
             WaitFor("row 1: Epping \\| 2 min");
+
+            Do("location off");
+            WaitFor("Location services are turned off", 20);
         }
     }
 }
