@@ -11,6 +11,7 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using NextTube.XF;
+using Prism.Common;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -153,14 +154,13 @@ namespace NextTube.Host
             pickers.Clear();
             switches.Clear();
             lists.Clear();
-            var page = App?.MainPage;
-            if (page == null)
+            if (App?.MainPage == null)
             {
                 return string.Empty;
             }
 
-            page.IsPlatformEnabled = true;
-            page = page.Navigation.ModalStack.LastOrDefault() ?? page;
+            App.MainPage.IsPlatformEnabled = true;
+            var page = PageUtilities.GetCurrentPage(App);
             page.IsPlatformEnabled = true;
             var lines = new List<string>();
             if (page is TabbedPage tabs)

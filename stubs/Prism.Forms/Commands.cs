@@ -4,25 +4,13 @@ using System.Windows.Input;
 
 namespace Prism.Commands
 {
-    public class DelegateCommand : ICommand
+    /// <summary>
+    /// A command without parameter: the generic command with the parameter ignored.
+    /// </summary>
+    public class DelegateCommand : DelegateCommand<object>
     {
-        private readonly Action executeMethod;
-
-        public DelegateCommand(Action executeMethod)
+        public DelegateCommand(Action executeMethod) : base(parameter => executeMethod())
         {
-            this.executeMethod = executeMethod;
-        }
-
-        public event EventHandler CanExecuteChanged { add { } remove { } }
-
-        public bool CanExecute(object parameter)
-        {
-            return true;
-        }
-
-        public void Execute(object parameter)
-        {
-            executeMethod();
         }
     }
 

@@ -99,7 +99,7 @@ namespace Prism.Navigation
             var popped = await navigation.PopModalAsync();
             (popped.BindingContext as IDestructible)?.Destroy();
 
-            var current = navigation.ModalStack.LastOrDefault() ?? application.MainPage;
+            var current = PageUtilities.GetCurrentPage(application);
             if (current is TabbedPage tabbedPage)
             {
                 current = tabbedPage.CurrentPage;
@@ -143,6 +143,14 @@ namespace Prism.Common
         {
             (page as INavigatingAware)?.OnNavigatingTo(parameters);
             ((page as BindableObject)?.BindingContext as INavigatingAware)?.OnNavigatingTo(parameters);
+        }
+
+        /// <summary>
+        /// The page in front: the last page pushed modally, else the main page.
+        /// </summary>
+        public static Page GetCurrentPage(Application application)
+        {
+            return application.MainPage?.Navigation.ModalStack.LastOrDefault() ?? application.MainPage;
         }
 
         public static void OnNavigatedTo(object page, NavigationParameters parameters)

@@ -1,6 +1,6 @@
 // Stand-in for the Prism MVVM library (not served here): alerts through the page in front.
-using System.Linq;
 using System.Threading.Tasks;
+using Prism.Common;
 using Xamarin.Forms;
 
 namespace Prism.Services
@@ -21,8 +21,7 @@ namespace Prism.Services
 
         public Task DisplayAlertAsync(string title, string message, string cancelButton)
         {
-            var page = application.MainPage.Navigation.ModalStack.LastOrDefault() ?? application.MainPage;
-            return page.DisplayAlert(title, message, cancelButton);
+            return PageUtilities.GetCurrentPage(application).DisplayAlert(title, message, cancelButton);
         }
     }
 }
