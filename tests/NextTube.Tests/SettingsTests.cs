@@ -11,7 +11,7 @@ namespace NextTube.Tests
             Do("tab Settings");
             WaitFor(@"picker 1: 20 seconds \| \(30 seconds\) \| 45 seconds \| 1 minute \| 1 minute and 30 seconds \| 2 minutes\s");
 
-            Do("pick 1 45 seconds", "pick 2 2 minutes", "pick 3 5", "flip 1");
+            Do("pick 1 none", "pick 1 45 seconds", "pick 2 2 minutes", "pick 3 5", "flip 1");
             StopApp();
             StartApp();
             Do("tab Settings");

@@ -19,7 +19,7 @@ namespace NextTube.XF.Converters
             // parameter selects the foreground colour.
             var isBackground = parameter == null || parameter.ToString().ToUpper() == "B" ? "B" : "F";
 
-            switch (lineName.ToUpper())
+            switch (lineName.ToUpperInvariant())
             {
                 case "BAKERLOO":
                     temp = isBackground == "B" ? "#FFAE6118" : "#FFFFFFFF";

@@ -29,8 +29,13 @@ namespace NextTube.XF.ViewModels
             }
             set
             {
-                // The index must be valid for the list, or ElementAt throws. The service is
+                // A picker with no selection writes -1; the stored value then stays. The service is
                 // written before the change is raised.
+                if (value < 0)
+                {
+                    return;
+                }
+
                 SettingsService.UpdateLocationEveryXSeconds = SettingsService.UpdateLocationEveryXSecondsValues.ElementAt(value);
                 SetProperty(ref locationUpdateSelectedIndex, value);
             }
@@ -46,6 +51,11 @@ namespace NextTube.XF.ViewModels
             }
             set
             {
+                if (value < 0)
+                {
+                    return;
+                }
+
                 SettingsService.RefreshArrivalsEveryXSeconds = SettingsService.RefreshArrivalsEveryXSecondsValues.ElementAt(value);
                 SetProperty(ref arrivalsUpdateSelectedIndex, value);
             }

@@ -155,6 +155,12 @@ namespace NextTube.XF.ViewModels
                 // The timer is re-armed after every response, empty or not, so polling continues
                 // after a failed fetch.
                 CreateAutoRefreshTimer();
+                // This runs off the main thread, so the page may have gone inactive or the app
+                // suspended since the check above; the timer then stops as they would have stopped it.
+                if (!IsActive || appSuspended)
+                {
+                    DestroyAutoRefreshTimer();
+                }
 
                 await statusCollectionLock.WaitAsync();
                 UpdateLineStatusCollection(simpleLineStatuses);
