@@ -90,12 +90,12 @@ namespace NextTube.Tests
         public void IncomingInlineQueryIsRead()
         {
             var data = JsonConvert.DeserializeObject<IncomingChannelData>(@"{""inline_query"":{""id"":""578368182042938165"",
-                ""from"":{""id"":238763632,""is_bot"":false,""first_name"":""Ada"",""language_code"":""en""},
+                ""from"":{""id"":7123456789,""is_bot"":false,""first_name"":""Ada"",""language_code"":""en""},
                 ""location"":{""latitude"":51.5152,""longitude"":-0.1419},""query"":""oxford"",""offset"":""""}}");
 
             var query = data.InlineQuery;
             Assert.Equal(("578368182042938165", "oxford"), (query.Id, query.Query));
-            Assert.Equal(("Ada", "en"), (query.From.FirstName, query.From.LanguageCode));
+            Assert.Equal((7123456789, "Ada", "en"), (query.From.Id, query.From.FirstName, query.From.LanguageCode));
             Assert.Equal(51.5152f, query.Location.Latitude);
         }
 

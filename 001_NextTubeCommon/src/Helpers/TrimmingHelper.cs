@@ -43,7 +43,7 @@ namespace NextTube.Common.Helpers
             var trimmedString = new StringBuilder(stationOrLine);
             // Matching runs on an upper-cased copy kept in step with the original, so the original
             // casing survives; both are trimmed at the same index.
-            var toUpperCopy = new StringBuilder(stationOrLine.ToUpper());
+            var toUpperCopy = new StringBuilder(stationOrLine.ToUpperInvariant());
             // Each token is removed at most once, at its first match. Order matters: RAILWAY is
             // removed before RAIL, so "X Railway" loses the whole word, not "RAIL" leaving "WAY".
             foreach (var token in tokensToTrim)
@@ -78,7 +78,7 @@ namespace NextTube.Common.Helpers
                 return false;
             }
 
-            var upperCaseName = stationName.ToUpper();
+            var upperCaseName = stationName.ToUpperInvariant();
 
             // Prefix match on the upper-cased name; null or empty names are never excluded.
             return optionalExclusionList.Where(o => upperCaseName.StartsWith(o)).Any();

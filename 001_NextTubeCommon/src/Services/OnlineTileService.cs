@@ -5,7 +5,7 @@ namespace NextTube.Common.Services
     public class OnlineTileService : IOnlineTileService
     {
         /// <summary>
-        /// Matching ignores case through ToUpper; a null name returns an empty string instead of a
+        /// Matching ignores case through ToUpperInvariant; a null name returns an empty string instead of a
         /// URL.
         /// </summary>
         public string GetUrl(string lineName)
@@ -17,7 +17,7 @@ namespace NextTube.Common.Services
 
             string imageName = string.Empty;
             
-            switch (lineName.ToUpper())
+            switch (lineName.ToUpperInvariant())
             {
                 case "BAKERLOO":
                     imageName = "Bakerloo.png";

@@ -18,11 +18,8 @@ namespace NextTube.Common.Models.Telegram
     [SuppressMessage("ReSharper", "InconsistentNaming")]
     public class User
     {
-        /// <summary>
-        /// Declared as int, so an id beyond the Int32 range fails deserialisation.
-        /// </summary>
         [JsonProperty("id")]
-        public int Id { get; set; }
+        public long Id { get; set; }
 
         [JsonProperty("is_bot")]
         public bool IsBot { get; set; }
