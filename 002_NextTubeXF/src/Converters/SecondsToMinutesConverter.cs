@@ -9,19 +9,17 @@ namespace NextTube.XF.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var seconds = value is int intValue ? intValue : 0;
-
-            if (value is int intValue2)
+            if (value is int seconds)
             {
                 // Minutes are truncated: 59 s shows Due, 119 s one minute, 150 s two minutes.
-                var minutes = (int)(seconds / 60d);
+                var minutes = seconds / 60;
 
                 if (minutes < 1)
-                    return $"{AppResources.NearbyDue}";
+                    return AppResources.NearbyDue;
                 else if (minutes == 1)
-                    return $"{AppResources.NearbyOneMinute}";
+                    return AppResources.NearbyOneMinute;
                 else
-                    return $"{string.Format(AppResources.NearbyXMinutes, minutes)}";
+                    return string.Format(AppResources.NearbyXMinutes, minutes);
             }
 
             // Values that are not int, including null, are returned unchanged.
