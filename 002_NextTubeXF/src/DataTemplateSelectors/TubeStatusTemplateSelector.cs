@@ -14,14 +14,14 @@ namespace NextTube.XF.DataTemplateSelectors
 
         protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
         {
-            if (item is SimpleLineStatus slineStatus)
+            if (item is SimpleLineStatus lineStatus)
             {
                 // Row kind is recognised by comparing Name with translated strings, so these rows
                 // must be built from the same resources and culture.
-                if(slineStatus.Name == AppResources.StatusGoodService
-                   || slineStatus.Name == AppResources.StatusShowLess)
+                if(lineStatus.Name == AppResources.StatusGoodService
+                   || lineStatus.Name == AppResources.StatusShowLess)
                     return LastRowTemplate;
-                else if (slineStatus.Name == AppResources.StatusErrorMsgRowName)
+                else if (lineStatus.Name == AppResources.StatusErrorMsgRowName)
                     return ErrorTemplate;
                 else
                     return StandardTemplate;
