@@ -359,7 +359,7 @@ namespace NextTube.XF.ViewModels
 
         private bool CanAutoRefresh()
         {
-            return DateTime.Now.Subtract(timeOfLastRefresh).TotalMinutes >= 1;
+            return DateTime.Now.Subtract(timeOfLastRefresh) >= refreshInterval;
         }
 
         #region navigation events
